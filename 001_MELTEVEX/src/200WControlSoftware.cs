@@ -12,7 +12,6 @@ using System.Threading;
 #region  模块导入
 using ZedGraph;     //绘图类 http://www.codeproject.com/KB/graphics/ZedGraph.aspx
 using System.IO.Ports; //串口引入
-using Instr_Fiberlaser; //引用激光器Library
 using UserMessageBox; //引入用户界面库
 using System.Drawing.Printing;
 using System.Drawing.Imaging;

@@ -6,18 +6,16 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using System.IO;
-using Infrastructure;
 using System.Threading;
 using ZedGraph;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Management;
 using System.Text;
-using Instr_Fiberlaser_200;
+using static MELTEVEX.Instr_Fiberlaser_200;
 using LEDLib;
 using myButtonCheckTest;
 using UserMessageBox;
-using Infrastructure.Comm;
 
 namespace MELTEVEX
 {

@@ -7,7 +7,6 @@ using System.IO.Ports;
 using System.Management;
 using System.Security.Cryptography;
 using DevComponents.DotNetBar;
-using Instr_FiberLaser;
 using LEDLib;
 using myButtonCheckTest;
 using MELTEVEX;
@@ -223,7 +222,7 @@ namespace MELTEVEX
         private System.ComponentModel.BackgroundWorker BackgroundWorkerUpdate;
 
         //globalization and localization
-        private System.Resources.ResourceManager rm;
+        private System.Resources.ResourceManager resourceManager;
 
         /// <summary>
         /// A DateTime field defaults to DateTime.MinValue until it is assigned, so any elapsed-time

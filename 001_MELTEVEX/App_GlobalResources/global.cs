@@ -1,0 +1,11 @@
+namespace MELTEVEX.App_GlobalResources
+{
+    /// <summary>
+    /// The program's string resources: global.resx (Chinese, the neutral set) and
+    /// global.zh-Hans.resx (English). Program.Main and the main window make their ResourceManager
+    /// from this type.
+    /// </summary>
+    internal class @global
+    {
+    }
+}
