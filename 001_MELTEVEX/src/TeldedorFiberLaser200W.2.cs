@@ -39,6 +39,7 @@ namespace MELTEVEX
                     if (type == typeof(Updatelanguage))
                     {
                         UpDataMainFormUILanguage();
+                        languageChanged = false;
                     }
                 }
             }

@@ -110,6 +110,7 @@ namespace MELTEVEX
             Place(this.btn_UnlockMachine, this.groupBox_Alarm, 0, 0, 0, 30, "Unlock Machine").Dock = DockStyle.Bottom;
             this.btn_UnlockMachine.Visible = false;
             this.listBox_Data_trans.BackColor = Color.FromArgb(224, 224, 224);
+            this.listBox_Data_trans.IntegralHeight = this.listBoxLog.IntegralHeight = false;
 
             // Monitor tab, right: chart, channels, time span, clock
             Place(this.zedGraphControl1, this.tab_Monitor, 648, 6, 362, 380, "");
@@ -179,6 +180,9 @@ namespace MELTEVEX
             // Handlers
             this.FormClosing += new FormClosingEventHandler(this.创鑫激光250W_FormClosing);
             this.tabControl1.SelectedIndexChanged += new EventHandler(this.tabControl1_SelectedIndexChanged);
+            this.btn_Connect.Click += new EventHandler(this.btn_Connect_Click);
+            this.timer2_updateInfor.Tick += new EventHandler(this.timer2_updateInfor_Tick);
+            this.BackgroundWorkerUpdate.DoWork += new DoWorkEventHandler(this.BackgroundWorkerUpdate_DoWork);
             this.combo_Port.DropDown += new EventHandler(this.combo_Port_DropDown);
             this.trackBar1.Scroll += new EventHandler(this.trackBar1_Scroll);
             this.timer4_ZedGraph.Tick += new EventHandler(this.timer4_Tick);
