@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace MELTEVEX.Tests
@@ -61,6 +65,78 @@ namespace MELTEVEX.Tests
             typeof(TeldedorFiberLaser200W).Assembly.GetType("MELTEVEX.Program").GetMethod("Main", Any).Invoke(null, null);
             if (failure != null)
                 throw new Exception("inspecting the main window failed", failure);
+        }
+
+        /// <summary>An English main window, shown, connected to the controller through its Connect button.</summary>
+        public static TeldedorFiberLaser200W Connect(Controller controller)
+        {
+            TeldedorFiberLaser200W form = NewEnglishForm();
+            form.Show();
+            Get<ComboBox>(form, "combo_Port").Text = controller.Port;
+            Get<Button>(form, "btn_Connect").PerformClick();
+            return form;
+        }
+
+        /// <summary>Runs the message loop (timers, the worker's reports) until the condition holds.</summary>
+        public static void PumpUntil(Func<bool> condition, int seconds = 10)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException("the condition did not come true within " + seconds + " s");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Runs the message loop for a while.</summary>
+        public static void Pump(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// Answers every modal dialog that opens while it is not disposed, and keeps its text in
+        /// Seen (a message box's message, or the Yes/No dialog's TextToShow).
+        /// </summary>
+        public sealed class Dialogs : IDisposable
+        {
+            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            public readonly List<string> Seen = new List<string>();
+            public DialogResult Answer;
+
+            public Dialogs(DialogResult answer)
+            {
+                Answer = answer;
+                timer.Tick += delegate
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                    {
+                        FieldInfo message = dialog.GetType().GetField("msgbox_text", Any);
+                        PropertyInfo question = dialog.GetType().GetProperty("TextToShow");
+                        Seen.Add((string)(message != null ? message.GetValue(dialog) : question.GetValue(dialog, null)));
+                        dialog.DialogResult = Answer;
+                    }
+                };
+                timer.Start();
+            }
+
+            public void Dispose()
+            {
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>The program's log, Record.log beside the running program.</summary>
+        public static string Log()
+        {
+            return File.ReadAllText(Application.StartupPath + "\\Record.log");
         }
     }
 }
