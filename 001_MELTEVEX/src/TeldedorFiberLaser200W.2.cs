@@ -488,6 +488,7 @@ namespace MELTEVEX
             this.FiberLaser.MachineTime = dtp.Value.ToString();
             Thread.Sleep(sleeptime);
             this.lb_SetMachineTime.Text = FiberLaser.MachineTime;
+            Logger.LogEventStart(Environment.UserName, String.Format(resourceManager.GetString("Setting") + "." + resourceManager.GetString("Machine Time") + "：{0}", lb_SetMachineTime.Text));
         }
 
         /// <summary>
@@ -500,6 +501,7 @@ namespace MELTEVEX
             this.FiberLaser.MachineManufactureTime = dtp.Value.ToString();
             Thread.Sleep(sleeptime);
             this.lb_SetMachineManufactureTime.Text = FiberLaser.MachineManufactureTime;
+            Logger.LogEventStart(Environment.UserName, String.Format(resourceManager.GetString("Setting") + "." + resourceManager.GetString("Manufacture Date") + "：{0}", lb_SetMachineManufactureTime.Text));
         }
 
         #endregion
@@ -696,8 +698,7 @@ namespace MELTEVEX
                     lb_CounterDown.Visible = false;
                 }
                 checkBox_20S.Enabled = true;
-                // The off path logs the same "Enable Laser" message as the on path.
-                Logger.LogEventStart(Environment.UserName, resourceManager.GetString("Enable Laser"));
+                Logger.LogEventStart(Environment.UserName, resourceManager.GetString("Disable Laser"));
             }
         }
         int counter_20s = 0;
@@ -862,6 +863,7 @@ namespace MELTEVEX
                 txt_PowerSet.Text = ipowerset.ToString();
                 strPowerSet = ipowerset.ToString();
                 FiberLaser.PowerSetting_pecent = ipowerset;
+                Logger.LogEventStart(Environment.UserName, String.Format(resourceManager.GetString("Setting") + "." + resourceManager.GetString("Power Setting") + "：{0}", ipowerset));
 
                 write = false;
                 timer2_updateInfor.Enabled = true;
