@@ -133,10 +133,24 @@ namespace MELTEVEX.Tests
             }
         }
 
-        /// <summary>The program's log, Record.log beside the running program.</summary>
-        public static string Log()
+        private static string LogFile
         {
-            return File.ReadAllText(Application.StartupPath + "\\Record.log");
+            get { return Application.StartupPath + "\\Record.log"; }
+        }
+
+        /// <summary>Where the program's log, Record.log beside the running program, ends now.</summary>
+        public static long LogMark()
+        {
+            return File.Exists(LogFile) ? new FileInfo(LogFile).Length : 0;
+        }
+
+        /// <summary>What the program has logged since the mark.</summary>
+        public static string LogSince(long mark)
+        {
+            byte[] all = File.ReadAllBytes(LogFile);
+            // A log past 1,000,000 bytes starts again in a new file.
+            int start = mark > all.Length ? 0 : (int)mark;
+            return System.Text.Encoding.UTF8.GetString(all, start, all.Length - start);
         }
     }
 }

@@ -13,6 +13,7 @@ namespace MELTEVEX.Tests
         [Fact]
         public void ConnectShowsTheDeviceAndItsPasswordSlots()
         {
+            long mark = LogMark();
             using (Controller controller = new Controller())
             using (TeldedorFiberLaser200W form = Connect(controller))
             {
@@ -21,7 +22,7 @@ namespace MELTEVEX.Tests
                     Get<Label>(form, "lb_machineVersion_Value").Text, Get<Label>(form, "lb_MachineSN_Value").Text });
                 Assert.Equal("50", Get<TextBox>(form, "txt_PowerSet").Text);
                 Assert.Equal(new[] { "360", "123456", "0" }, new[] { Get<Label>(form, "label101").Text, Get<Label>(form, "label201").Text, Get<Label>(form, "label202").Text });
-                Assert.Contains("Connected " + controller.Port, Log());
+                Assert.Contains("Connected " + controller.Port, LogSince(mark));
 
                 Get<Button>(form, "btn_Connect").PerformClick();
                 Assert.Equal("Disconnected", Get<Label>(form, "lb_Connect_State").Text);
@@ -129,6 +130,7 @@ namespace MELTEVEX.Tests
         [Fact]
         public void ClosingInRemoteAsksFirstThenTurnsTheLaserOffAndTidiesUp()
         {
+            long mark = LogMark();
             string folder = Path.Combine(Path.GetTempPath(), "meltevex-close-" + System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "161213.csv"), "");
@@ -156,7 +158,7 @@ namespace MELTEVEX.Tests
                 Assert.Equal(0, laser.PowerSetting_pecent);
                 Assert.False(laser.OutputEnable);
                 Assert.Equal(new[] { "161212.csv" }, Directory.GetFiles(folder).Select(Path.GetFileName));
-                Assert.Contains("closed the program on the computor of Error log information： " + log.Items[0], Log());
+                Assert.Contains("closed the program on the computor of Error log information： " + log.Items[0], LogSince(mark));
             }
             Directory.Delete(folder, true);
         }
