@@ -551,6 +551,9 @@ namespace MELTEVEX
             byte[] readCmd = CombineCmd(cmdType, cmd, dataToWrite);
             byte[] value = { 0x00, 0x00 ,0x00,0x00};
             string err = null;
+            // The window's handlers and its background readings share this port, so one exchange
+            // finishes before the next one starts.
+            lock (sp)
             try
             {
                 Send(readCmd);
