@@ -108,6 +108,30 @@ namespace MELTEVEX.Tests
         }
 
         [Fact]
+        public void TheWindowAndItsBackgroundReadingsCanShareOneDriver()
+        {
+            using (Controller controller = new Controller())
+            {
+                Instr_Fiberlaser_200 laser = controller.Driver();
+                List<double> voltages = new List<double>();
+                System.Threading.Thread readings = new System.Threading.Thread(() =>
+                {
+                    for (int i = 0; i < 20; i++)
+                        voltages.Add(laser.VoltageMonitor(voltage.P5V));
+                });
+                readings.Start();
+                List<int> ids = new List<int>();
+                for (int i = 0; i < 20; i++)
+                    ids.Add(laser.EquipmentID);
+                readings.Join();
+                Assert.All(voltages, value => Assert.Equal(5, value));
+                Assert.All(ids, id => Assert.Equal(1, id));
+                Assert.True(laser.connected);
+                laser.Close();
+            }
+        }
+
+        [Fact]
         public void AnAllOnesStatusWordIsNoAnswer()
         {
             using (Controller controller = new Controller("22=FFFFFFFF"))
