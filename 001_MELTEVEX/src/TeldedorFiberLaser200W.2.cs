@@ -32,11 +32,13 @@ namespace MELTEVEX
             if (languageChanged)
             {
                 // A language switch is shown here only when the worker reports an Updatelanguage
-                // object. Any other report leaves the labels in the current language.
+                // object from a round that no switch has cancelled since it started: the report
+                // runs under the culture the round was started with. Any other report leaves the
+                // labels in the current language.
                 if (e.UserState != null)
                 {
                     Type type = e.UserState.GetType();
-                    if (type == typeof(Updatelanguage))
+                    if (type == typeof(Updatelanguage) && !BackgroundWorkerUpdate.CancellationPending)
                     {
                         UpDataMainFormUILanguage();
                         languageChanged = false;
@@ -55,7 +57,7 @@ namespace MELTEVEX
                 // maps control names to display text.
                 if (e.ProgressPercentage != 90)
                 {
-                    dict = (Dictionary<String, String>)e.UserState;
+                    dict = e.UserState as Dictionary<String, String>;
                     try
                     {
                         if (dict != null)

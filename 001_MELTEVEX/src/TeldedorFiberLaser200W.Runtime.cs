@@ -176,7 +176,8 @@ namespace MELTEVEX
         /// <summary>
         /// Reads the monitored values and reports them by control Name (progress 50), then the
         /// alarms (progress 90). The argument is the screen's culture, for the texts it reports.
-        /// A cancel from LanguageSelected is reported as an Updatelanguage.
+        /// A round cancelled by LanguageSelected ran under the old culture and reports no
+        /// Updatelanguage; the next round, started under the new one, does.
         /// </summary>
         private void BackgroundWorkerUpdate_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -221,10 +222,9 @@ namespace MELTEVEX
             _connected = laser.connected ? 1 : 0;
             worker.ReportProgress(90, errors);
             if (worker.CancellationPending)
-            {
-                worker.ReportProgress(100, new Updatelanguage());
                 e.Cancel = true;
-            }
+            else if (languageChanged)
+                worker.ReportProgress(100, new Updatelanguage());
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows.Forms;
 using Xunit;
 
@@ -51,6 +52,25 @@ namespace MELTEVEX.Tests
                 Assert.Equal(english, Texts(form));
                 chinese.PerformClick();
                 Assert.Equal(chineseTexts, Texts(form));
+            }
+        }
+
+        [Fact]
+        public void ASwitchWhileReadingsRunLeavesTheWholeWindowInTheChosenLanguage()
+        {
+            using (Controller controller = new Controller())
+            using (TeldedorFiberLaser200W form = FormHelpers.Connect(controller))
+            {
+                BackgroundWorker worker = FormHelpers.Get<BackgroundWorker>(form, "BackgroundWorkerUpdate");
+                FormHelpers.PumpUntil(() => FormHelpers.Get<Label>(form, "lb_P5V_Value").Text == "5 V" && !worker.IsBusy);
+                FormHelpers.Call(form, "timer2_updateInfor_Tick", null, System.EventArgs.Empty);
+                Assert.True(worker.IsBusy);
+                FormHelpers.Get<ToolStripMenuItem>(form, "chineseToolStripMenuItem").PerformClick();
+                FormHelpers.PumpUntil(() => !FormHelpers.Get<bool>(form, "languageChanged") && !worker.IsBusy);
+
+                Assert.StartsWith("Teldedor 光纤激光器 客户版", form.Text);
+                Assert.Equal(new[] { "断开", "已连接", "编辑", "温度1", "温度与电流监控" }, Texts(form));
+                Assert.Equal("本地", FormHelpers.Get<Label>(form, "label_Remote_Sta").Text);
             }
         }
 
