@@ -64,12 +64,13 @@ namespace MELTEVEX
 
             // Monitor tab, left: connection, system information, supply voltages, laser control
             Place(this.gb_Connect, this.tab_Monitor, 6, 6, 300, 100, "Connection");
-            Place(this.lb_COM_Tip, this.gb_Connect, 10, 26, 46, 20, "Port");
             Place(this.combo_Port, this.gb_Connect, 60, 22, 110, 24, "");
             Place(this.btn_Connect, this.gb_Connect, 180, 20, 110, 28, "Connect");
-            Place(this.lb_Connect_State, this.gb_Connect, 10, 64, 160, 20, "Disconnected");
             Place(this.ledControl1, this.gb_Connect, 240, 54, 36, 36, "");
             this.ledControl1.LEDSurroundColor = Color.Red;
+            Panel connectLabels = Inside(this.gb_Connect);
+            Place(this.lb_COM_Tip, connectLabels, 7, 10, 46, 20, "Port");
+            Place(this.lb_Connect_State, connectLabels, 7, 48, 160, 20, "Disconnected");
             Table(this.groupBox_SystemInfo, this.tab_Monitor, 6, 110, 300, 100, "System Information", this.tableLayoutPanel4,
                 this.lb_MachineType_Key, this.lb_MachineType_Value, this.lb_machineVersion_Key, this.lb_machineVersion_Value, this.lb_MachineSN_Key, this.lb_MachineSN_Value);
             Texts(this.tableLayoutPanel4, "Machine Type", "", "Firmware Version", "", "Machine SN", "");
@@ -86,13 +87,14 @@ namespace MELTEVEX
             Place(this.groupBox_Switch, this.groupBox_MyControl, 6, 80, 288, 92, "Laser Output");
             Place(this.myBtn_Switch, this.groupBox_Switch, 10, 22, 80, 32, "");
             Place(this.checkBox_20S, this.groupBox_Switch, 110, 26, 160, 22, "20 S Output");
-            Place(this.lb_CounterDown, this.groupBox_Switch, 10, 62, 90, 20, "Countdown");
-            Place(this.lb_20S_Status, this.groupBox_Switch, 110, 62, 160, 20, "");
+            Panel switchLabels = Inside(this.groupBox_Switch);
+            Place(this.lb_CounterDown, switchLabels, 7, 46, 90, 20, "Countdown");
+            Place(this.lb_20S_Status, switchLabels, 107, 46, 160, 20, "");
             this.lb_CounterDown.Visible = false;
             Place(this.myBtn_Remote_Model, this.groupBox_MyControl, 12, 180, 80, 32, "");
-            Place(this.label_Remote_Sta, this.groupBox_MyControl, 110, 186, 120, 20, "Local");
             Place(this.pictureBox3, this.groupBox_MyControl, 260, 184, 24, 24, "");
             Place(this.checkBox_AutoSave, this.groupBox_MyControl, 12, 220, 200, 22, "Auto Save");
+            Place(this.label_Remote_Sta, Inside(this.groupBox_MyControl), 107, 170, 120, 20, "Local");
 
             // Monitor tab, middle: temperatures and light, pump currents, output power, alarms
             Table(this.groupBox_TemperatureVoltage, this.tab_Monitor, 312, 6, 330, 126, "Temperature and Light", this.tableLayoutPanel2,
@@ -104,7 +106,7 @@ namespace MELTEVEX
             Texts(this.tableLayoutPanel1, "Current 1", "0 A", "Current 2", "0 A", "Current 3", "0 A", "Average Current", "0 A");
             Place(this.pictureBox1, this.groupBox_CurrentMonitor, 300, 14, 24, 24, "");
             Place(this.groupBox_Power, this.tab_Monitor, 312, 266, 330, 56, "Output Power");
-            Place(this.lb_OutPutPower, this.groupBox_Power, 10, 24, 300, 20, "0 %");
+            Place(this.lb_OutPutPower, Inside(this.groupBox_Power), 7, 8, 300, 20, "0 %");
             Place(this.groupBox_Alarm, this.tab_Monitor, 312, 326, 330, 312, "Alarm Information");
             Place(this.listBox_Data_trans, this.groupBox_Alarm, 0, 0, 0, 0, "").Dock = DockStyle.Fill;
             Place(this.btn_UnlockMachine, this.groupBox_Alarm, 0, 0, 0, 30, "Unlock Machine").Dock = DockStyle.Bottom;
@@ -126,7 +128,7 @@ namespace MELTEVEX
             this.trackBar1.Minimum = 1;
             this.trackBar1.Maximum = 10;
             this.trackBar1.Value = 5;
-            Place(this.lb_ZED_trackvalue, this.groupBox_Track, 256, 28, 100, 20, "300 Sec");
+            Place(this.lb_ZED_trackvalue, Inside(this.groupBox_Track), 253, 12, 100, 20, "300 Sec");
             Place(this.lb_time, this.tab_Monitor, 648, 548, 362, 40, "");
 
             // Setting tab: device settings, customer and supplier security, password slots
@@ -224,6 +226,21 @@ namespace MELTEVEX
             if (parent != null)
                 parent.Controls.Add(control);
             return control;
+        }
+
+        /// <summary>
+        /// A panel filling the group box, behind the controls already in it, to hold its labels:
+        /// bounds in it are 3, 16 less than in the group box. ProgressChanged anchors every label
+        /// left and right only, and Mono re-centres such a control against a group box's display
+        /// area, not its client area, each time its bounds change, so in the group box itself it
+        /// would creep upward; a panel's display area is its client area.
+        /// </summary>
+        private static Panel Inside(GroupBox box)
+        {
+            Panel panel = Place(new Panel(), box, 0, 0, 0, 0, "");
+            panel.Dock = DockStyle.Fill;
+            panel.SendToBack();
+            return panel;
         }
 
         /// <summary>

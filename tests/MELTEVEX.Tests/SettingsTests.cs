@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using static MELTEVEX.Tests.FormHelpers;
@@ -106,6 +107,33 @@ namespace MELTEVEX.Tests
                 Click(form, "myBtn_Remote_Model");
                 Assert.False(laser.Remote);
                 PumpUntil(() => settings.Enabled && Get<Control>(form, "myBtn_Switch").Enabled && Get<Control>(form, "gb_Customer").Enabled);
+            }
+        }
+
+        [Fact]
+        public void LabelsInGroupBoxesKeepTheirPlaceAsPowerRemoteAndConnectionChange()
+        {
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK))
+            using (Controller controller = new Controller())
+            using (TeldedorFiberLaser200W form = NewEnglishForm())
+            {
+                form.Show();
+                string[] names = { "lb_COM_Tip", "lb_Connect_State", "lb_OutPutPower", "label_Remote_Sta", "lb_ZED_trackvalue" };
+                int[] tops = names.Select(name => Get<Label>(form, name).Top).ToArray();
+                Get<ComboBox>(form, "combo_Port").Text = controller.Port;
+                Get<Button>(form, "btn_Connect").PerformClick();
+                foreach (string power in new[] { "80", "10" })
+                {
+                    Enter(form, "button_PowerSet", "txt_PowerSet", power);
+                    PumpUntil(() => Get<Label>(form, "lb_OutPutPower").Text == power + " %");
+                    Click(form, "myBtn_Remote_Model");
+                    PumpUntil(() => Get<Label>(form, "label_Remote_Sta").Text == "Remote");
+                    Click(form, "myBtn_Remote_Model");
+                    PumpUntil(() => Get<Label>(form, "label_Remote_Sta").Text == "Local");
+                }
+                Click(form, "btn_Connect");
+                Assert.Equal("Disconnected", Get<Label>(form, "lb_Connect_State").Text);
+                Assert.Equal(tops, names.Select(name => Get<Label>(form, name).Top));
             }
         }
 
