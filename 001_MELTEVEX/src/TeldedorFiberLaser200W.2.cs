@@ -490,7 +490,6 @@ namespace MELTEVEX
             this.FiberLaser.MachineTime = dtp.Value.ToString();
             Thread.Sleep(sleeptime);
             this.lb_SetMachineTime.Text = FiberLaser.MachineTime;
-            Logger.LogEventStart(Environment.UserName, String.Format(resourceManager.GetString("Setting") + "." + resourceManager.GetString("Machine Time") + "：{0}", lb_SetMachineTime.Text));
         }
 
         /// <summary>
@@ -503,7 +502,6 @@ namespace MELTEVEX
             this.FiberLaser.MachineManufactureTime = dtp.Value.ToString();
             Thread.Sleep(sleeptime);
             this.lb_SetMachineManufactureTime.Text = FiberLaser.MachineManufactureTime;
-            Logger.LogEventStart(Environment.UserName, String.Format(resourceManager.GetString("Setting") + "." + resourceManager.GetString("Manufacture Date") + "：{0}", lb_SetMachineManufactureTime.Text));
         }
 
         #endregion
@@ -865,7 +863,6 @@ namespace MELTEVEX
                 txt_PowerSet.Text = ipowerset.ToString();
                 strPowerSet = ipowerset.ToString();
                 FiberLaser.PowerSetting_pecent = ipowerset;
-                Logger.LogEventStart(Environment.UserName, String.Format(resourceManager.GetString("Setting") + "." + resourceManager.GetString("Power Setting") + "：{0}", ipowerset));
 
                 write = false;
                 timer2_updateInfor.Enabled = true;

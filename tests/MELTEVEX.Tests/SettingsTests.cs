@@ -31,7 +31,6 @@ namespace MELTEVEX.Tests
         [Fact]
         public void PowerTakesDigitsOnlyClampedAndShowsOnTheNextReport()
         {
-            long mark = LogMark();
             using (Dialogs dialogs = new Dialogs(DialogResult.OK))
             using (Controller controller = new Controller())
             using (TeldedorFiberLaser200W form = Connect(controller))
@@ -48,7 +47,6 @@ namespace MELTEVEX.Tests
                 Assert.True(power.ReadOnly);
                 Assert.Equal(100, Get<Instr_Fiberlaser_200>(form, "FiberLaser").PowerSetting_pecent);
                 PumpUntil(() => Get<Label>(form, "lb_OutPutPower").Text == "100 %");
-                Assert.Contains("Setting.Power Setting：100", LogSince(mark));
             }
         }
 
@@ -172,7 +170,7 @@ namespace MELTEVEX.Tests
                 Assert.Equal("2023-11-30", Get<Label>(form, "lb_SetMachineManufactureTime").Text);
                 string log = LogSince(mark);
                 foreach (string entry in new[] { "Set Main Board ID：7", "Red Light Current：10", "ForwardLight Refrence Volt：1000", "BackwardLight Refrence Volt：500",
-                    "FullPower Volt Adjust：-5", "Machine SN：ABCDEFGHIJK", "Machine Time：2024-3-5 14:7:9", "Manufacture Date：2023-11-30" })
+                    "FullPower Volt Adjust：-5", "Machine SN：ABCDEFGHIJK" })
                     Assert.Contains(entry, log);
             }
         }
