@@ -1,8 +1,8 @@
 namespace MELTEVEX.App_GlobalResources
 {
     /// <summary>
-    /// The program's string resources: global.resx (Chinese, the neutral set) and
-    /// global.zh-Hans.resx (English). Program.Main and the main window make their ResourceManager
+    /// The program's string resources: global.resx (English, the neutral set) and
+    /// global.zh-Hans.resx (Chinese). Program.Main and the main window make their ResourceManager
     /// from this type.
     /// </summary>
     internal class @global

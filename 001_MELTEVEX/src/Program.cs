@@ -29,11 +29,11 @@ namespace MELTEVEX
             // 2052 is the LCID for Simplified Chinese (China).
             if (languageSetting == 2052)
             {
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-us");
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CHS");
             }
             else
             {
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CHS");
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-us");
             }
           
             //线程已经启动，运行完一个为0后，可以再次启动
@@ -58,6 +58,7 @@ namespace MELTEVEX
             }
 
             Application.Run(new TeldedorFiberLaser200W());
+            GC.KeepAlive(mutex);
         }
     }
 }

@@ -427,6 +427,16 @@ namespace MELTEVEX
             }
             else
             {
+                // The calibration is signed, so any whole number is taken; other text empties the
+                // field and keeps it in Apply mode.
+                int fullPower;
+                if (!int.TryParse(this.txt_Set_FullPower.Text.Trim(), out fullPower))
+                {
+                    MessageBox.Show(resourceManager.GetString("You can only enter a number"));
+                    this.txt_Set_FullPower.Text = "";
+                    this.txt_Set_FullPower.Focus();
+                    return;
+                }
                 this.txt_Set_FullPower.BackColor = Color.FromArgb(224, 224, 224);
                 this.btn_Set_FullPower.Text = resourceManager.GetString("Edit");
                 // The power setting is saved before the full-power calibration is written and then
@@ -459,11 +469,10 @@ namespace MELTEVEX
             }
             else
             {
-                // Only input longer than 12 characters is cut, and it is cut to 11. Exactly 12
-                // characters are kept as they are.
+                // Input longer than 12 characters is cut to the 12 that the serial number holds.
                 if (txt_Set_Machine_SN.Text.Trim().Length > 12)
                 {
-                    txt_Set_Machine_SN.Text = txt_Set_Machine_SN.Text.Trim().Substring(0, 11);
+                    txt_Set_Machine_SN.Text = txt_Set_Machine_SN.Text.Trim().Substring(0, 12);
                 }
                 this.txt_Set_Machine_SN.BackColor = Color.FromArgb(224, 224, 224);
                 this.btn_Set_Machine_SN.Text = resourceManager.GetString("Edit");
@@ -821,16 +830,18 @@ namespace MELTEVEX
             }
             try
             {
-                // Appends in the system ANSI code page. Write errors are swallowed, so rows can be
-                // lost without any message.
-                StreamWriter streamWriter = new StreamWriter(csvFile, true, Encoding.Default);
-                foreach (string fileLine in fileLines)
-                    streamWriter.WriteLine(fileLine);
-                streamWriter.Close();
+                // Appends in the system ANSI code page. A write error is shown, and the writer is
+                // closed either way.
+                using (StreamWriter streamWriter = new StreamWriter(csvFile, true, Encoding.Default))
+                {
+                    foreach (string fileLine in fileLines)
+                        streamWriter.WriteLine(fileLine);
+                    streamWriter.Close();
+                }
             }
             catch (System.Exception exption)
             {
-
+                MessageBox.Show(exption.Message);
             }
         }
         #endregion
@@ -917,7 +928,7 @@ namespace MELTEVEX
                 // so progress reports also refresh the labels.
                 this.BackgroundWorkerUpdate.CancelAsync();
                 //等待进度结束改变主界面UI语言
-                if (!chineseToolStripMenuItem.Checked)
+                if (chineseToolStripMenuItem.Checked)
                 {
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CHS");
                 }
@@ -929,7 +940,7 @@ namespace MELTEVEX
             }
             else//立即修改
             {
-                if (!chineseToolStripMenuItem.Checked)
+                if (chineseToolStripMenuItem.Checked)
                 {
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CHS");
                 }

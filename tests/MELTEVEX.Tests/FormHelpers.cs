@@ -42,7 +42,7 @@ namespace MELTEVEX.Tests
         public static TeldedorFiberLaser200W NewEnglishForm()
         {
             SetLocale("en_US.UTF-8");
-            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("zh-CHS");
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-us");
             return new TeldedorFiberLaser200W();
         }
 

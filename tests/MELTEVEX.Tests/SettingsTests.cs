@@ -153,7 +153,11 @@ namespace MELTEVEX.Tests
                 Enter(form, "btn_Set_RedCur", "txt_Set_RedCur", "10");
                 Enter(form, "btn_Set_Ref_Ago", "txt_Set_Ref_Ago", "1000");
                 Enter(form, "btn_Set_Ref_Back", "txt_Set_Ref_Back", "500");
-                Enter(form, "btn_Set_FullPower", "txt_Set_FullPower", "-5");
+                Enter(form, "btn_Set_FullPower", "txt_Set_FullPower", "5x");
+                Assert.Equal(new[] { "You can only enter a number", "You can only enter a number" }, dialogs.Seen);
+                Assert.False(Get<TextBox>(form, "txt_Set_FullPower").ReadOnly);
+                Get<TextBox>(form, "txt_Set_FullPower").Text = "-5";
+                Click(form, "btn_Set_FullPower");
                 Enter(form, "btn_Set_Machine_SN", "txt_Set_Machine_SN", "AB中C12");
                 Get<Timer>(form, "timer2_updateInfor").Enabled = false;
                 PumpUntil(() => !Get<BackgroundWorker>(form, "BackgroundWorkerUpdate").IsBusy);
@@ -162,7 +166,7 @@ namespace MELTEVEX.Tests
                     laser.ForwardOptRefVolt_mV, laser.BackwardOptRefVolt_mV, laser.FullPowerVoltageCal_pecent });
                 Assert.Equal("ABC12", laser.SerialNumber.TrimEnd('\0'));
                 Enter(form, "btn_Set_Machine_SN", "txt_Set_Machine_SN", "ABCDEFGHIJKLMN");
-                Assert.Equal("ABCDEFGHIJK", laser.SerialNumber.TrimEnd('\0'));
+                Assert.Equal("ABCDEFGHIJKL", laser.SerialNumber.TrimEnd('\0'));
 
                 Get<DateTimePicker>(form, "dateTimePicker_MachineTime").Value = new DateTime(2024, 3, 5, 14, 7, 9);
                 Get<DateTimePicker>(form, "dateTimePicker_FactoryTime").Value = new DateTime(2023, 11, 30);
@@ -170,7 +174,7 @@ namespace MELTEVEX.Tests
                 Assert.Equal("2023-11-30", Get<Label>(form, "lb_SetMachineManufactureTime").Text);
                 string log = LogSince(mark);
                 foreach (string entry in new[] { "Set Main Board ID：7", "Red Light Current：10", "ForwardLight Refrence Volt：1000", "BackwardLight Refrence Volt：500",
-                    "FullPower Volt Adjust：-5", "Machine SN：ABCDEFGHIJK" })
+                    "FullPower Volt Adjust：-5", "Machine SN：ABCDEFGHIJKL" })
                     Assert.Contains(entry, log);
             }
         }

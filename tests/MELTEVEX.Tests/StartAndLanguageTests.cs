@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Forms;
 using Xunit;
 
@@ -18,6 +19,7 @@ namespace MELTEVEX.Tests
             FormHelpers.RunProgram(form =>
             {
                 Assert.StartsWith("Teldedor 光纤激光器 客户版: SC022SC002-V", form.Text);
+                Assert.Equal("zh-CHS", CultureInfo.CurrentUICulture.Name);
                 TabControl tabs = FormHelpers.Get<TabControl>(form, "tabControl1");
                 Assert.Equal(new[] { "监控", "设置", "日志" }, new[] { tabs.TabPages[0].Text, tabs.TabPages[1].Text, tabs.TabPages[2].Text });
                 Assert.Equal("连接", FormHelpers.Get<Button>(form, "btn_Connect").Text);
@@ -43,11 +45,13 @@ namespace MELTEVEX.Tests
                 string[] chineseTexts = Texts(form);
                 Assert.Equal(new[] { "连接", "未连接", "应用", "温度1", "温度与电流监控" }, chineseTexts);
                 Assert.True(chinese.Checked);
+                Assert.Equal("zh-CHS", CultureInfo.CurrentUICulture.Name);
                 FormHelpers.Call(form, "UpDataMainFormUILanguage");
                 Assert.Equal(chineseTexts, Texts(form));
 
                 FormHelpers.Get<ToolStripMenuItem>(form, "englishToolStripMenuItem").PerformClick();
                 Assert.Equal(english, Texts(form));
+                Assert.Equal("en-US", CultureInfo.CurrentUICulture.Name);
                 FormHelpers.Call(form, "UpDataMainFormUILanguage");
                 Assert.Equal(english, Texts(form));
                 chinese.PerformClick();
