@@ -501,9 +501,10 @@ namespace MELTEVEX
         private byte[] Recv_Send()
         {
             byte[] data_recv = new byte[11];
-            // One Read call may return fewer than 11 bytes; the remainder of data_recv then stays
-            // zero and is still logged and returned as a full frame.
-            sp.Read(data_recv, 0, 11);
+            // One Read call may return fewer than 11 bytes, so it reads on until the frame is
+            // whole; a reply that stops short ends in the port's read timeout.
+            for (int got = 0; got < 11; )
+                got += sp.Read(data_recv, got, 11 - got);
             string drecv = null;
             for (int ii = 0; ii < 11; ii++)
             {
@@ -565,8 +566,7 @@ namespace MELTEVEX
                 // The reply type byte (frame byte 3) is not checked here, so an error reply (type
                 // 07) returns its data bytes just like a normal answer.
                 byte[] recv = Recv_Send();
-                // recv is always 11 bytes long, so this copy always runs. Reply bytes that did not
-                // arrive before the read returned stay 00.
+                // recv is always 11 bytes long, so this copy always runs.
                 if (recv.Length == 11)
                 {
                     value[0] = recv[5];
@@ -797,8 +797,7 @@ namespace MELTEVEX
             {
                 byte[] value = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] dataToWrite = value;
-                // Reads CMD_PBD, the same register the MachineTemperature_C getter reads.
-                byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_PBD, dataToWrite);
+                byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_PFD, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
                 if (resultString.ToUpper() == "FFFFFFFF")
                 {
@@ -830,7 +829,7 @@ namespace MELTEVEX
                 // so the clamped range must stay within 0..2500 mV.
                 data = (data /2500) * 255;
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_PBD, dataToWrite);
+                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_PFD, dataToWrite);
             }
         }
         /// <summary>
@@ -915,9 +914,7 @@ namespace MELTEVEX
             {
                 byte[] value = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] dataToWrite = value;
-                // This property, OverCurrentRef_mV and OverVoltageRef_mV all read and write
-                // CMD_DA6, so a write through any of them changes what the other two return.
-                byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_DA6, dataToWrite);
+                byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_PBD, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
 
                 if (resultString.ToUpper() == "FFFFFFFF")
@@ -944,7 +941,7 @@ namespace MELTEVEX
                 }
                 data = (data /2500) * 255;
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_DA6, dataToWrite);
+                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_PBD, dataToWrite);
             }
         }
         /// <summary>
@@ -956,8 +953,8 @@ namespace MELTEVEX
             {
                 byte[] value = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] dataToWrite = value;
-                // Returns the raw CMD_PBD count unscaled, and NaN for the all-FF reply.
-                byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_PBD, dataToWrite);
+                // The controller reports hundredths of a degree, and NaN stands for the all-FF reply.
+                byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_TMP1, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
                 //判断返回信息是否成功
                 if (resultString.ToUpper() == "FFFFFFFF")
@@ -967,7 +964,7 @@ namespace MELTEVEX
                 else
                 {
                     int resultValue = Convert.ToInt32(resultString, 16);
-                    double dayResult = Convert.ToDouble(resultValue);
+                    double dayResult = resultValue / 100.0;
                     return dayResult;
                 }
             }
@@ -1182,7 +1179,7 @@ namespace MELTEVEX
 
             CmmdEnum _cmmd = CmmdEnum.CMD_S2;
             // Only pump_1 and pump_2 are mapped (to CMD_S15 and CMD_S16); every other pump number
-            // reads CMD_S2.
+            // throws.
             switch (pumpNum)
             {
                 case PumpEnum.pump_1:
@@ -1190,8 +1187,7 @@ namespace MELTEVEX
                 case PumpEnum.pump_2:
                     _cmmd = CmmdEnum.CMD_S16; break;
                 default:
-                    new Exception("Invild pump number!");
-                    break;
+                    throw new Exception("Invild pump number!");
             }
 
             byte[] value = { 0x00, 0x00, 0x00, 0x00 };
@@ -1255,7 +1251,7 @@ namespace MELTEVEX
         {
 
             CmmdEnum _cmmd = CmmdEnum.CMD_S11;
-            // Pump numbers other than 1..3 read CMD_S11, the same register as pump_2.
+            // Pump numbers other than 1..3 throw.
             switch (pumpNum)
             {
                 case PumpEnum.pump_1:
@@ -1265,8 +1261,7 @@ namespace MELTEVEX
                 case PumpEnum.pump_3:
                     _cmmd = CmmdEnum.CMD_S12; break;
                 default:
-                    new Exception("Invild pump number!");
-                    break;
+                    throw new Exception("Invild pump number!");
             }
             byte[] value = { 0x00, 0x00, 0x00, 0x00 };
             byte[] dataToWrite = value;
@@ -1735,7 +1730,7 @@ namespace MELTEVEX
             //判断返回信息是否成功
             if (resultString.ToUpper() == "FFFFFFFF")
             {
-                new Exception("error!");
+                throw new Exception("error!");
             }
             int resultValue = Convert.ToInt32(resultString, 16);
 

@@ -33,10 +33,28 @@ namespace MELTEVEX.Tests
                 Assert.Equal(2500, laser.ForwardOptRefVolt_mV);
                 laser.BackwardOptRefVolt_mV = 5000;
                 Assert.Equal(2000, laser.BackwardOptRefVolt_mV);
+                // Each reference has its own register: the backward one leaves the forward one and
+                // the over-voltage protection threshold as they were.
+                laser.OverVoltageRef_mV = 1500;
+                laser.ForwardOptRefVolt_mV = 1000;
+                laser.BackwardOptRefVolt_mV = 500;
+                Assert.Equal(new double[] { 1000, 500, 1500 }, new[] { laser.ForwardOptRefVolt_mV, laser.BackwardOptRefVolt_mV, laser.OverVoltageRef_mV });
                 laser.RedLightRefVolt_mV = -5;
                 Assert.Equal(0, laser.RedLightRefVolt_mV);
                 laser.EquipmentID = 300;
                 Assert.Equal(255, laser.EquipmentID);
+                laser.Close();
+            }
+        }
+
+        [Fact]
+        public void TheMachineTemperatureIsInHundredthsAndAPumpWithoutASensorThrows()
+        {
+            using (Controller controller = new Controller("20=9C4"))
+            {
+                Instr_Fiberlaser_200 laser = controller.Driver();
+                Assert.Equal(25, laser.MachineTemperature_C);
+                Assert.Throws<System.Exception>(() => laser.TemperaturePump(PumpEnum.pump_3));
                 laser.Close();
             }
         }
