@@ -1,5 +1,5 @@
 /* Stand-in for kernel32's GetUserDefaultUILanguage (Windows only). Mono reaches it through the
-   dllmap in 001_MELTEVEX/App.config. It answers 2052 (Simplified Chinese) when the locale named
+   dllmap in MELTEVEX/App.config. It answers 2052 (Simplified Chinese) when the locale named
    by LC_ALL, LC_MESSAGES or LANG is Chinese, else 1033 (English, United States). */
 #include <stdlib.h>
 #include <string.h>

@@ -4,7 +4,7 @@
 # overrides such as 22=8000. The stand-in ends with the program.
 set -eu
 stubs=$(cd "$(dirname "$0")" && pwd)
-cd "$stubs/../001_MELTEVEX/bin/Debug/net48"
+cd "$stubs/../MELTEVEX/bin/Debug/net48"
 socat pty,raw,echo=0,link=COM7 EXEC:"mono $stubs/LaserController/bin/Debug/net48/LaserController.exe${*:+ $*}" &
 controller=$!
 trap 'kill $controller 2>/dev/null' EXIT
