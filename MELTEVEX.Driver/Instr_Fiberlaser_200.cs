@@ -641,12 +641,10 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00 ,0x00,0x00};
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00 ,0x00,0x00};
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_ID, dataToWrite);
                 // Only byte 0 of the reply is used, so the ID is 0..255.
-                string resultString = Convert.ToString(read[0], 16);
-                return Convert.ToInt32(resultString, 16);
+                return read[0];
             }
             set
             {
@@ -662,7 +660,7 @@ namespace MELTEVEX
                 // Clamped to the ParamSpec limits, then sent as a single byte; the limits must lie
                 // within 0..255.
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_ID, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_ID, dataToWrite);
             }
         }
         /// <summary>
@@ -673,8 +671,7 @@ namespace MELTEVEX
             get
             {
                 string result = "";
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_SN1, dataToWrite);
                 // The 12-character serial number is three 4-byte registers, each read as
                 // byte-per-character. Padding bytes 00 come back as '\0' characters in the string.
@@ -711,15 +708,12 @@ namespace MELTEVEX
                 }
                 // The three registers are written in order. A failure part-way leaves the earlier
                 // parts already stored, because Query does not throw.
-                byte[] value1 = { string2ByteArray[0], string2ByteArray[1], string2ByteArray[2], string2ByteArray[3] };
-                byte[] dataToWrite1 = value1;
-                byte[] write1 = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SN1, dataToWrite1);
-                byte[] value2 = { string2ByteArray[4], string2ByteArray[5], string2ByteArray[6], string2ByteArray[7] };
-                byte[] dataToWrite2 = value2;
-                byte[] write2 = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SN2, dataToWrite2);
-                byte[] value3 = { string2ByteArray[8], string2ByteArray[9], string2ByteArray[10], string2ByteArray[11] };
-                byte[] dataToWrite3 = value3;
-                byte[] write3 = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SN3, dataToWrite3);
+                byte[] dataToWrite1 = { string2ByteArray[0], string2ByteArray[1], string2ByteArray[2], string2ByteArray[3] };
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SN1, dataToWrite1);
+                byte[] dataToWrite2 = { string2ByteArray[4], string2ByteArray[5], string2ByteArray[6], string2ByteArray[7] };
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SN2, dataToWrite2);
+                byte[] dataToWrite3 = { string2ByteArray[8], string2ByteArray[9], string2ByteArray[10], string2ByteArray[11] };
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SN3, dataToWrite3);
             }
 
         }
@@ -730,25 +724,17 @@ namespace MELTEVEX
         {
             get
             {
-                Boolean result = false;
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
-                byte[] read;
-                string resultString;
-
-                read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_REMOTE, dataToWrite);
-                resultString = Convert.ToString(read[0], 16);
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
+                byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_REMOTE, dataToWrite);
                 // Only a byte 0 of exactly 1 counts as remote; any other value, including 2, reads
                 // as false.
-                if (resultString == "1") result = true; else result = false;
-                return result;
+                return read[0] == 1;
             }
             set
             {
-                byte[] value1 = { 0x00, 0x00, 0x00, 0x00 };
-                value1[0] = Convert.ToByte(value);
-                byte[] dataToWrite1 = value1;
-                byte[] write1 = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_REMOTE, dataToWrite1);
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
+                dataToWrite[0] = Convert.ToByte(value);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_REMOTE, dataToWrite);
             }
         }
         /// <summary>
@@ -758,8 +744,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_VERSION, dataToWrite);
                 //最高位置零
                 read[3] = (byte)(read[3] & 0x7f);
@@ -795,8 +780,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_PFD, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
                 if (resultString.ToUpper() == "FFFFFFFF")
@@ -829,7 +813,7 @@ namespace MELTEVEX
                 // so the clamped range must stay within 0..2500 mV.
                 data = (data /2500) * 255;
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_PFD, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_PFD, dataToWrite);
             }
         }
         /// <summary>
@@ -839,8 +823,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_S13, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
                 //判断返回信息是否成功
@@ -851,10 +834,9 @@ namespace MELTEVEX
                 else
                 {
                     int resultValue = Convert.ToInt32(resultString, 16);
-                    double papm = -99;
                     // A raw 2048 gives 1.65, in volts despite the _mV suffix.
-                    papm = (double)(resultValue / 4096.0 *3.3);
-                    return Math.Round(papm, 2);
+                    double volts = resultValue / 4096.0 *3.3;
+                    return Math.Round(volts, 2);
                 }
             }
         }
@@ -866,8 +848,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 // Shares CMD_SN1 with the first four characters of SerialNumber, so writing either
                 // one changes the other.
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_SN1, dataToWrite);
@@ -894,15 +875,14 @@ namespace MELTEVEX
                 {
                     data = ParamSpec.minMachineSN;
                 }
-                byte[] value1 = { 0x00, 0x00, 0x00, 0x00 };
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 // Least significant byte first, like the other 32-bit fields. Limits in ParamSpec
                 // must keep the value within 0..0xFFFFFFFF, or Convert.ToByte throws.
-                value1[3] = Convert.ToByte(data / 0x1000000);
-                value1[2] = Convert.ToByte((data % 0x1000000) / 0x10000);
-                value1[1] = Convert.ToByte((data % 0x10000) / 0x100);
-                value1[0] = Convert.ToByte(data % 0x100);
-                byte[] dataToWrite1 = value1;
-                byte[] write1 = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SN1, dataToWrite1);
+                dataToWrite[3] = Convert.ToByte(data / 0x1000000);
+                dataToWrite[2] = Convert.ToByte((data % 0x1000000) / 0x10000);
+                dataToWrite[1] = Convert.ToByte((data % 0x10000) / 0x100);
+                dataToWrite[0] = Convert.ToByte(data % 0x100);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SN1, dataToWrite);
             }
         }
         /// <summary>
@@ -912,8 +892,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_PBD, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
 
@@ -941,7 +920,7 @@ namespace MELTEVEX
                 }
                 data = (data /2500) * 255;
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_PBD, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_PBD, dataToWrite);
             }
         }
         /// <summary>
@@ -951,8 +930,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 // The controller reports hundredths of a degree, and NaN stands for the all-FF reply.
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_TMP1, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
@@ -964,8 +942,8 @@ namespace MELTEVEX
                 else
                 {
                     int resultValue = Convert.ToInt32(resultString, 16);
-                    double dayResult = resultValue / 100.0;
-                    return dayResult;
+                    double temperature = resultValue / 100.0;
+                    return temperature;
                 }
             }
 
@@ -977,8 +955,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_POWER_CALIB, dataToWrite);
                 // Byte 0 holds the magnitude and byte 1 the sign flag, where 0 means negative and
                 // 1 means positive. For example, bytes 05 00 read as -5.
@@ -1009,7 +986,7 @@ namespace MELTEVEX
                 }
 
                 byte[] dataToWrite = { Convert.ToByte(data), Convert.ToByte(positive), 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_POWER_CALIB, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_POWER_CALIB, dataToWrite);
             }
 
         }
@@ -1020,12 +997,10 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_SWITCH, dataToWrite);
                 // Any nonzero byte 0 reads as on.
-                Boolean result = Convert.ToBoolean(read[0]);
-                return result;
+                return Convert.ToBoolean(read[0]);
             }
             set
             {
@@ -1035,7 +1010,7 @@ namespace MELTEVEX
                     data = 1;
                 }
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SWITCH, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SWITCH, dataToWrite);
             }
         }
         /// <summary>
@@ -1045,8 +1020,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_REFRED, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
 
@@ -1076,7 +1050,7 @@ namespace MELTEVEX
                 }
                 data = (data / 2500) * 255;
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_REFRED, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_REFRED, dataToWrite);
             }
         }
 
@@ -1113,8 +1087,7 @@ namespace MELTEVEX
                     new Exception("Invild pump number!");
                     break;
             }
-            byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] dataToWrite = value;
+            byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
             byte[] read = Query(CmmdTypeEnum.Read, _cmmd, dataToWrite);
             string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
             //判断返回信息是否成功
@@ -1126,7 +1099,7 @@ namespace MELTEVEX
             {
                 int resultValue = Convert.ToInt32(resultString, 16);
 
-                double papm = -99;
+                double volts = -99;
 
                 // Each rail's ADC voltage is scaled by its divider ratio. For a raw 2048 (1.65 V):
                 // P5V gives 1.65*2 = 3.30, P3_3V gives 2.01, P12V gives 1.65/2.2*12.2 = 9.15, P24V
@@ -1134,30 +1107,30 @@ namespace MELTEVEX
                 switch (pumpNum)
                 {
                     case voltage.P5V:
-                        papm = (double)(resultValue / 4096.0 * 3.3 / 10 * 20);
+                        volts = resultValue / 4096.0 * 3.3 / 10 * 20;
                         break;
                     case voltage.P2_5V:
-                        papm = (double)(resultValue / 4096.0 * 3.3);
+                        volts = resultValue / 4096.0 * 3.3;
                         break;
                     case voltage.P3_3V:
-                        papm = (double)(resultValue / 4096.0 * 3.3 / 10 *12.2);
+                        volts = resultValue / 4096.0 * 3.3 / 10 *12.2;
                         break;
 					case voltage.P12V:
-                        papm = (double)(resultValue / 4096.0 * 3.3 /2.2 *12.2);
+                        volts = resultValue / 4096.0 * 3.3 /2.2 *12.2;
                         break;
 					case voltage.N12V:
                         // The negative rail is measured through an offset network. For a raw 2048:
                         // (1.65 + 12)/10*10.5 - 3.3 = 11.03, reported as -11.03.
-                        papm = -(double)(((resultValue / 4096.0 * 3.3 ) +12) / 10*10.5 -3.3 );
+                        volts = -(((resultValue / 4096.0 * 3.3 ) +12) / 10*10.5 -3.3 );
                         break;
                     case voltage.P24V:
-                        papm = (double)(resultValue / 4096.0 * 3.3 / 1 * 10.4);
+                        volts = resultValue / 4096.0 * 3.3 / 1 * 10.4;
                         break;
                     default:
                         new Exception("Invild pump number!");
                         break;
                 }
-                return Math.Round(papm, 2);
+                return Math.Round(volts, 2);
             }
         }
 
@@ -1190,8 +1163,7 @@ namespace MELTEVEX
                     throw new Exception("Invild pump number!");
             }
 
-            byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] dataToWrite = value;
+            byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
             byte[] read = Query(CmmdTypeEnum.Read, _cmmd, dataToWrite);
             string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
             //判断返回信息是否成功
@@ -1203,18 +1175,16 @@ namespace MELTEVEX
             {
                 int resultValue = Convert.ToInt32(resultString, 16);
 
-                double papm = -99;
-
                 double ixValue = -9999;
                 double tValue = -9999;
 
                 // 12-bit ADC with a 3.3 V reference: a raw 2048 reads as 1.65 V.
-                papm = (double)(resultValue / 4096.0 * 3.3);
+                double volts = resultValue / 4096.0 * 3.3;
 
                 // Converts the ADC voltage to a sensor value using a divider fed from 2.5 V. For
                 // example, 1.25 V gives 10*1.25/1.25 = 10. The result goes toward infinity as the
                 // voltage nears 2.5 V and turns negative above it.
-                ixValue = 10 * papm / (2.5 - papm);
+                ixValue = 10 * volts / (2.5 - volts);
 
                 //温度区间函数矫正
                 double factor0 = -0.033655;
@@ -1263,8 +1233,7 @@ namespace MELTEVEX
                 default:
                     throw new Exception("Invild pump number!");
             }
-            byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] dataToWrite = value;
+            byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
             byte[] read = Query(CmmdTypeEnum.Read, _cmmd, dataToWrite);
             string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
             //判断返回信息是否成功
@@ -1276,13 +1245,11 @@ namespace MELTEVEX
             {
                 int resultValue = Convert.ToInt32(resultString, 16);
 
-                double papm = -99;
-
                 // Raw counts to volts, then ×10 for the current sense scale: a raw 2048 gives
                 // 16.5.
-                papm = (double)(resultValue / 4096.0 * 3.3 * 10);
+                double amps = resultValue / 4096.0 * 3.3 * 10;
 
-                return Math.Round(papm, 2);
+                return Math.Round(amps, 2);
             }
         }
 
@@ -1293,8 +1260,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_TMP1, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
                 //判断返回信息是否成功
@@ -1306,9 +1272,9 @@ namespace MELTEVEX
                 {
                     int resultValue = Convert.ToInt32(resultString, 16);
                     // The controller reports hundredths: a raw 2534 is 25.34 °C.
-                    double dayResult = resultValue / 100.0;
+                    double temperature = resultValue / 100.0;
 
-                    return dayResult;
+                    return temperature;
                 }
             }
         }
@@ -1321,12 +1287,10 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToRead = value;
+                byte[] dataToRead = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_POWER, dataToRead);
                 // Only byte 0 is used; it carries the power setting within 0..255.
-                string resultString = read[0].ToString("X2");
-                return Convert.ToInt32(resultString, 16);
+                return read[0];
             }
 
             set
@@ -1348,7 +1312,7 @@ namespace MELTEVEX
                 // Convert.ToByte throws for values outside 0..255, so the ParamSpec limits must
                 // lie within that range. CombineCmd then moves this byte into frame byte 9.
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_POWER, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_POWER, dataToWrite);
             }
         }
 
@@ -1359,12 +1323,10 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToRead = value;
+                byte[] dataToRead = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_OUTPUTST, dataToRead);
                 // Byte 0 is the switch state, 0 off and 1 on, as reported by the controller.
-                string resultString = read[0].ToString("X2");
-                return Convert.ToInt32(resultString, 16);
+                return read[0];
             }
         }
 
@@ -1375,22 +1337,19 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToRead = value;
+                byte[] dataToRead = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_REMOTEVOL, dataToRead);
                 // The output switch state is read as well, because the remote value only counts
                 // while the output is on.
                 byte[] read2 = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_OUTPUTST, dataToRead);
 
-                string resultString = read[0].ToString("X2");
-                string resultString2 = read2[0].ToString("X2");
                 // Reading this sends a third query, for CMD_POWER_CALIB.
                 int READ_POWER_TOTAL = FullPowerVoltageCal_pecent;
                 // The remote 0-5 V input is read as a byte where 245 counts as full scale: a raw
                 // 122 gives 49.8, shown as 50.
-                double result = (100.0 * Convert.ToInt32(resultString, 16) / 245);
+                double result = 100.0 * read[0] / 245;
                 //当处于开启状态的 时候才能调节
-                if (Convert.ToInt32(resultString2, 16) != 0)
+                if (read2[0] != 0)
                 {
                     // While the output is on, the result is held to at least 10, and anything
                     // above 98 is reported as 100.
@@ -1412,8 +1371,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_TMP2, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
                 //判断返回信息是否成功
@@ -1425,8 +1383,8 @@ namespace MELTEVEX
                 {
                     int resultValue = Convert.ToInt32(resultString, 16);
                     // Hundredths of a percent: a raw 4512 is 45.12 %.
-                    double dayResult = (double)resultValue / 100.0;
-                    return dayResult;
+                    double humidity = resultValue / 100.0;
+                    return humidity;
                 }
             }
         }
@@ -1438,8 +1396,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_DA6, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
 
@@ -1468,7 +1425,7 @@ namespace MELTEVEX
                 }
                 data = (data /2500) * 255;
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_DA6, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_DA6, dataToWrite);
             }
         }
         /// <summary>
@@ -1478,8 +1435,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_DA6, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
 
@@ -1508,7 +1464,7 @@ namespace MELTEVEX
                 }
                 data = (data / 2500) * 255;
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_DA6, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_DA6, dataToWrite);
             }
         }
 
@@ -1519,8 +1475,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 // Same 2500 mV over 255 DAC scale as the other references: code 51 reads as 500
                 // mV.
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_QBH, dataToWrite);
@@ -1550,7 +1505,7 @@ namespace MELTEVEX
                 }
                 data = (data / 2500) * 255;
                 byte[] dataToWrite = { Convert.ToByte(data), 0x00, 0x00, 0x00 };
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_QBH, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_QBH, dataToWrite);
             }
         }
 
@@ -1561,8 +1516,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_ERRSTAT, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
                 //判断返回信息是否成功
@@ -1680,11 +1634,10 @@ namespace MELTEVEX
         /// </summary>
         public void UnlockMachine()
         {
-            byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] dataToWrite = value;
+            byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
 
             // Sends the unlock command with four zero data bytes; the reply is not examined.
-            byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_UnlockMachine, dataToWrite);
+            Query(CmmdTypeEnum.Write, CmmdEnum.CMD_UnlockMachine, dataToWrite);
         }
 
 
@@ -1695,8 +1648,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_S14, dataToWrite);
                 string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
                 //判断返回信息是否成功
@@ -1707,11 +1659,10 @@ namespace MELTEVEX
                 else
                 {
                     int resultValue = Convert.ToInt32(resultString, 16);
-                    double papm = -99;
                     // The 1.56 factor scales the ADC voltage: a raw 2048 gives 2048*1.56/4096*3.3
                     // = 2.57.
-                    papm = (double)(resultValue * 1.56/ 4096.0 * 3.3);
-                    return Math.Round(papm, 2);
+                    double volts = resultValue * 1.56/ 4096.0 * 3.3;
+                    return Math.Round(volts, 2);
                 }
             }
         }
@@ -1723,8 +1674,7 @@ namespace MELTEVEX
         {
             // Writes the output switch with data 0, which is the same frame OutputEnable sends for
             // false.
-            byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] dataToWrite = value;
+            byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
             byte[] read = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SWITCH, dataToWrite);
             string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
             //判断返回信息是否成功
@@ -1732,8 +1682,6 @@ namespace MELTEVEX
             {
                 throw new Exception("error!");
             }
-            int resultValue = Convert.ToInt32(resultString, 16);
-
         }
 
         /// <summary>
@@ -1743,8 +1691,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 // Securitytype decides whether the manufacturer register (0x33) or the supplier
                 // register (0x35) is read.
                 if (_securitytype == SecurityType.Manufactor)
@@ -1776,9 +1723,7 @@ namespace MELTEVEX
             {
                 // The leading 0x01 is always overwritten below, so all four data bytes come from
                 // the value.
-                byte[] value1 = { 0x01, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value1;
-                byte[] write;
+                byte[] dataToWrite = { 0x01, 0x00, 0x00, 0x00 };
                 if (_securitytype == SecurityType.Manufactor)
                 {
                     // The value is split into four bytes, least significant first: 0x01020304 goes
@@ -1788,7 +1733,7 @@ namespace MELTEVEX
                     dataToWrite[2] = Convert.ToByte((value % 0x1000000) / 0x10000);
                     dataToWrite[1] = Convert.ToByte((value % 0x10000) / 0x100);
                     dataToWrite[0] = Convert.ToByte(value % 0x100);
-                    write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_MCODE, dataToWrite);
+                    Query(CmmdTypeEnum.Write, CmmdEnum.CMD_MCODE, dataToWrite);
                 }
                 else
                 {
@@ -1796,7 +1741,7 @@ namespace MELTEVEX
                     dataToWrite[2] = Convert.ToByte((value % 0x1000000) / 0x10000);
                     dataToWrite[1] = Convert.ToByte((value % 0x10000) / 0x100);
                     dataToWrite[0] = Convert.ToByte(value % 0x100);
-                    write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SCODE, dataToWrite);
+                    Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SCODE, dataToWrite);
                 }
             }
         }
@@ -1808,8 +1753,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 if (_securitytype == SecurityType.Manufactor)
                 {
                     byte[] read1 = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_MDATE, dataToWrite);
@@ -1835,10 +1779,7 @@ namespace MELTEVEX
             }
             set
             {
-                byte[] value1 = { 0x01, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value1;
-
-                byte[] write;
+                byte[] dataToWrite = { 0x01, 0x00, 0x00, 0x00 };
                 if (_securitytype == SecurityType.Manufactor)
                 {
                     // Same four-byte split as the code setter. Register 0x32 is used for
@@ -1847,7 +1788,7 @@ namespace MELTEVEX
                     dataToWrite[2] = Convert.ToByte((value % 0x1000000) / 0x10000);
                     dataToWrite[1] = Convert.ToByte((value % 0x10000) / 0x100);
                     dataToWrite[0] = Convert.ToByte(value % 0x100);
-                    write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_MDATE, dataToWrite);
+                    Query(CmmdTypeEnum.Write, CmmdEnum.CMD_MDATE, dataToWrite);
                 }
                 else
                 {
@@ -1855,7 +1796,7 @@ namespace MELTEVEX
                     dataToWrite[2] = Convert.ToByte((value % 0x1000000) / 0x10000);
                     dataToWrite[1] = Convert.ToByte((value % 0x10000) / 0x100);
                     dataToWrite[0] = Convert.ToByte(value % 0x100);
-                    write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SDATE, dataToWrite);
+                    Query(CmmdTypeEnum.Write, CmmdEnum.CMD_SDATE, dataToWrite);
                 }
             }
         }
@@ -1865,8 +1806,7 @@ namespace MELTEVEX
         /// </summary>
         public int OverLimitTime()
         {
-            byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] dataToWrite = value;
+            byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
             byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_LimitTime_INDEX, dataToWrite);
             string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
             //判断返回信息是否成功
@@ -1885,8 +1825,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read1 = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_TIME1, dataToWrite);
                 // Year is stored least significant byte first: bytes E8 07 decode as 0x07E8 =
                 // 2024.
@@ -1901,7 +1840,7 @@ namespace MELTEVEX
                 resultValue2 = Math.Max(resultValue2, 1);
                 resultValue3 = Math.Max(resultValue3, 1);
 
-                value = new byte[4]; dataToWrite = value;
+                dataToWrite = new byte[4];
                 // The controller expects a 200 ms gap between the date frame and the time frame;
                 // the setter keeps the same gap.
                 System.Threading.Thread.Sleep(200);
@@ -1921,16 +1860,14 @@ namespace MELTEVEX
                 // Convert.ToDateTime parses with the current culture, and unparsable text throws
                 // FormatException before anything is sent.
                 DateTime date = Convert.ToDateTime(value);
-                int year = date.Year;
-                byte[] value1 = { 0x01, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value1;
+                byte[] dataToWrite = { 0x01, 0x00, 0x00, 0x00 };
                 // Year 2024 is written as 0xE8 (2024 % 256) and then 0x07 (2024 / 256), matching
                 // the order the getter decodes.
                 dataToWrite[0] = Convert.ToByte((date.Year % 256));
                 dataToWrite[1] = Convert.ToByte((date.Year / 256));
                 dataToWrite[2] = Convert.ToByte(date.Month);
                 dataToWrite[3] = Convert.ToByte(date.Day);
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_TIME1, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_TIME1, dataToWrite);
 
                 System.Threading.Thread.Sleep(200);
 
@@ -1940,7 +1877,7 @@ namespace MELTEVEX
                 dataToWrite[1] = Convert.ToByte(date.Minute);
                 dataToWrite[2] = Convert.ToByte(date.Second);
                 dataToWrite[3] = Convert.ToByte(0);
-                write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_TIME2, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_TIME2, dataToWrite);
 
             }
 
@@ -1953,8 +1890,7 @@ namespace MELTEVEX
         {
             get
             {
-                byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value;
+                byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
                 byte[] read = Query(CmmdTypeEnum.Read, CmmdEnum.CMD_TIME3, dataToWrite);
                 // Same layout as CMD_TIME1: year in bytes 0..1 (least significant first), month in
                 // byte 2, day in byte 3.
@@ -1976,14 +1912,12 @@ namespace MELTEVEX
             {
                 // Only the date part is stored; any time of day in the text is dropped.
                 DateTime date = Convert.ToDateTime(value);
-                int year = date.Year;
-                byte[] value1 = { 0x01, 0x00, 0x00, 0x00 };
-                byte[] dataToWrite = value1;
+                byte[] dataToWrite = { 0x01, 0x00, 0x00, 0x00 };
                 dataToWrite[0] = Convert.ToByte((date.Year % 256));
                 dataToWrite[1] = Convert.ToByte((date.Year / 256));
                 dataToWrite[2] = Convert.ToByte(date.Month);
                 dataToWrite[3] = Convert.ToByte(date.Day);
-                byte[] write = Query(CmmdTypeEnum.Write, CmmdEnum.CMD_TIME3, dataToWrite);
+                Query(CmmdTypeEnum.Write, CmmdEnum.CMD_TIME3, dataToWrite);
             }
         }
 
@@ -2082,8 +2016,7 @@ namespace MELTEVEX
                         break;
                 }
             }
-            byte[] value = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] dataToWrite = value;
+            byte[] dataToWrite = { 0x00, 0x00, 0x00, 0x00 };
             byte[] read = Query(CmmdTypeEnum.Read, cmmd1, dataToWrite);
             string resultString = read[3].ToString("X2") + read[2].ToString("X2") + read[1].ToString("X2") + read[0].ToString("X2");
             //判断返回信息是否成功
