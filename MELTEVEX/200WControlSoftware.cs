@@ -60,13 +60,11 @@ namespace MELTEVEX
                 if (fi.Length < 1)
                     streamWriter.WriteLine(header);
                 //判断csv文件里是否有标题（如果没有空对象则FileLength为0+3）
-                string line;
                 foreach (string fileLine in fileLines)
                 {
-                    line = fileLine;
                     // The last character of every entry is dropped, so each entry is expected to
                     // end with one trailing separator. An empty entry makes Substring throw.
-                    streamWriter.WriteLine(line.Substring(0, line.Length - 1));
+                    streamWriter.WriteLine(fileLine.Substring(0, fileLine.Length - 1));
                 }
             }
         }
@@ -216,8 +214,8 @@ namespace MELTEVEX
                     // version rather than looked up by its text.
                     if (c.Name.Contains( "Teldedor"))//主窗口标题栏，版本较长，有时已开发结束的版本，无法设置名称，采用如下方案
                     {
-                        String p_v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();                        
-                        this.EndString = ": SC022SC002-V" + p_v;
+                        String version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();                        
+                        this.EndString = ": SC022SC002-V" + version;
                         if (softwareUserType == EnumClass.UserType.Manufacturer)
                         {
                             this.Text = rm.GetString("Teldedor Fiber Laser APP Manufacturers Edition") + this.EndString;
@@ -250,15 +248,15 @@ namespace MELTEVEX
 
                 }                
                 //记录开机时间
-                uint n1 = (uint)Environment.TickCount/(1000 * 60);
-                // For example, 90,061,000 ms gives n1 = 1501 minutes. That is 1 day, 1 hour and 1
-                // minute.
-                uint n2 = n1/60/24;
-                uint n3 = n1/60%24;
-                uint n4 = n1%60;
+                uint totalMinutes = (uint)Environment.TickCount/(1000 * 60);
+                // For example, 90,061,000 ms gives totalMinutes = 1501. That is 1 day, 1 hour and
+                // 1 minute.
+                uint days = totalMinutes/60/24;
+                uint hours = totalMinutes/60%24;
+                uint minutes = totalMinutes%60;
                 string str="";
                 str = string.Format(rm.GetString("System running Time")+"：{0} " + rm.GetString("Days") + " {1} "+
-                    rm.GetString("Hours") + " {2} " + rm.GetString("Mins"), n2, n3, n4);
+                    rm.GetString("Hours") + " {2} " + rm.GetString("Mins"), days, hours, minutes);
 
                 this.lb_time.Text = str+"\n"+rm.GetString("Now Time")+"："+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");  
                 //防止特殊原因造成的字体切换不即时
@@ -486,12 +484,10 @@ namespace MELTEVEX
             // The list is rebuilt each time it drops down, so adapters plugged in after start-up
             // appear.
             combo_Port.Items.Clear();
-            String port;
             String[] serPort = SerialPort.GetPortNames();
             for (int k = 0; k < serPort.Length; k++)
             {
-                port = serPort[k];
-                combo_Port.Items.Insert(combo_Port.Items.Count, port);
+                combo_Port.Items.Insert(combo_Port.Items.Count, serPort[k]);
             }
         }
       

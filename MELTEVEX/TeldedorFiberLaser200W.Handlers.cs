@@ -526,45 +526,45 @@ namespace MELTEVEX
             if (!(zedGraphControl1.GraphPane.CurveList.Count > 0))
                 return;
 
-            LineItem TtempCurve = zedGraphControl1.GraphPane.CurveList[0] as LineItem;
-            LineItem Ttemp2Curve = zedGraphControl1.GraphPane.CurveList[1] as LineItem;
-            LineItem TtempCurveCh1 = zedGraphControl1.GraphPane.CurveList[2] as LineItem;
-            LineItem TtempCurveCh2 = zedGraphControl1.GraphPane.CurveList[3] as LineItem;
-            LineItem TtempCurveCh3 = zedGraphControl1.GraphPane.CurveList[4] as LineItem;
+            LineItem temp1Curve = zedGraphControl1.GraphPane.CurveList[0] as LineItem;
+            LineItem temp2Curve = zedGraphControl1.GraphPane.CurveList[1] as LineItem;
+            LineItem current1Curve = zedGraphControl1.GraphPane.CurveList[2] as LineItem;
+            LineItem current2Curve = zedGraphControl1.GraphPane.CurveList[3] as LineItem;
+            LineItem current3Curve = zedGraphControl1.GraphPane.CurveList[4] as LineItem;
 
-            if (TtempCurve == null)
+            if (temp1Curve == null)
                 return;
 
-            IPointListEdit list = TtempCurve.Points as IPointListEdit;
-            IPointListEdit list2 = Ttemp2Curve.Points as IPointListEdit;
-            IPointListEdit listCh1 = TtempCurveCh1.Points as IPointListEdit;
-            IPointListEdit listCh2 = TtempCurveCh2.Points as IPointListEdit;
-            IPointListEdit listCh3 = TtempCurveCh3.Points as IPointListEdit;
+            IPointListEdit list = temp1Curve.Points as IPointListEdit;
+            IPointListEdit list2 = temp2Curve.Points as IPointListEdit;
+            IPointListEdit listCh1 = current1Curve.Points as IPointListEdit;
+            IPointListEdit listCh2 = current2Curve.Points as IPointListEdit;
+            IPointListEdit listCh3 = current3Curve.Points as IPointListEdit;
 
             if (list == null)
                 return;
             // X is the seconds since tickStart. Each label's text before the first space is parsed
             // as the Y value, so a label without a leading number throws.
-            double timer = (Environment.TickCount - tickStart) / 1000.0;
+            double seconds = (Environment.TickCount - tickStart) / 1000.0;
             if (chk_Temp1.Checked)
-                list.Add(timer, double.Parse(lb_T1_Value.Text.Split(' ')[0]));
+                list.Add(seconds, double.Parse(lb_T1_Value.Text.Split(' ')[0]));
             if (chk_Temp2.Checked)
-                list2.Add(timer, double.Parse(lb_T2_Value.Text.Split(' ')[0]));
+                list2.Add(seconds, double.Parse(lb_T2_Value.Text.Split(' ')[0]));
             if (chk_ch1.Checked)
-                listCh1.Add(timer, double.Parse(lb_I1_Value.Text.Split(' ')[0]));
+                listCh1.Add(seconds, double.Parse(lb_I1_Value.Text.Split(' ')[0]));
             if (chk_ch2.Checked)
-                listCh2.Add(timer, double.Parse(lb_I2_Value.Text.Split(' ')[0]));
+                listCh2.Add(seconds, double.Parse(lb_I2_Value.Text.Split(' ')[0]));
             if (chk_ch3.Checked)
-                listCh3.Add(timer, double.Parse(lb_I3_Value.Text.Split(' ')[0]));
+                listCh3.Add(seconds, double.Parse(lb_I3_Value.Text.Split(' ')[0]));
 
             Scale xScale = zedGraphControl1.GraphPane.XAxis.Scale;
 
             // Once a point comes within one major step of the right edge, the window slides. For
             // example, with Max 300, step 50, length 300 and t 260, the new Max is 310 and Min is
             // 10.
-            if (timer > xScale.Max - xScale.MajorStep)
+            if (seconds > xScale.Max - xScale.MajorStep)
             {
-                xScale.Max = timer + xScale.MajorStep;
+                xScale.Max = seconds + xScale.MajorStep;
                 xScale.Min = xScale.Max - zedgraphXAxisLength;
             }
             zedGraphControl1.AxisChange();
@@ -606,8 +606,8 @@ namespace MELTEVEX
             #region MyRegion
             // csvPath minus its last 10 characters is taken as the record folder. Empty files in
             // it are deleted on close.
-            string[] files2 = Directory.GetFiles(csvPath.Substring(0, csvPath.Length - 10));
-            foreach (string file in files2)
+            string[] files = Directory.GetFiles(csvPath.Substring(0, csvPath.Length - 10));
+            foreach (string file in files)
             {
                 FileInfo fi = new FileInfo(file);
                 if (fi.Length < 1)
@@ -816,7 +816,6 @@ namespace MELTEVEX
         /// <param name="fileLines">csv文件写入信息集合</param>
         public void WriteFile(string csvFile, List<string> fileLines)
         {
-            bool exist = Directory.Exists(csvFile.Substring(0, csvFile.Length - 10));
             Directory.CreateDirectory(csvFile.Substring(0, csvFile.Length - 10));//创建目录
             if (!File.Exists(csvFile))
                 File.Create(csvFile).Dispose();
@@ -902,7 +901,6 @@ namespace MELTEVEX
 
         private void LanguageSelected(object sender, EventArgs e)
         {
-            ToolStripMenuItem me = (ToolStripMenuItem)sender;
             // The checked item is flipped, whichever menu item was clicked. The tooltip is set
             // directly for the new language.
             if (chineseToolStripMenuItem.Checked)//中文
